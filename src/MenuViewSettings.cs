@@ -137,9 +137,8 @@ public class MenuViewSettings : MenuView
 			case "Details Medium": SldQuality.value = .5f; break;
 			case "Details Full": SldQuality.value = 1; break;
 		}
-		// This default differs from the one used for the slider, so with no saved level the label
-		// reads Medium while the slider keeps its previous position.
-		LblQuality.text = PlayerPrefs.GetString ("DetailLevel", "Details Medium");
+		// Same default as the slider, so with no saved level the label shows the level in force.
+		LblQuality.text = PlayerPrefs.GetString ("DetailLevel", "Details Low");
 		Title.text = String.Format("{0} {1}",Master.ProductName,DynamicBuildCode.VersionCode);
 		UpdateStatsLabels();
 	}

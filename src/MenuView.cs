@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class MenuView : MonoBehaviour
+{
+    public virtual void InitView()
+    {
+    }
+}

@@ -1,0 +1,5 @@
+public class MenuViewShopAndMore : MenuView
+{
+    /// <summary>The panel that the shop opens on.</summary>
+    public static int TargetPanel;
+}

@@ -1,0 +1,4 @@
+/// <summary>A menu button that keys and the joystick can press.</summary>
+public class UIButtonKeysE : UIButton
+{
+}
