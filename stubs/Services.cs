@@ -41,8 +41,7 @@ public class PopupNoInternet
 public class StoreManager
 {
     public static StoreManager instance;
-    public List<StoreItem> Items;
-    public StoreManager(List<StoreItem> items) { Items = items; instance = this; }
+    public StoreManager(List<StoreItem> items) { instance = this; }
     public void Restore() { Console.WriteLine("STORE restore: nothing purchased"); }
 }
 

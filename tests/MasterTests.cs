@@ -40,7 +40,8 @@ public class MasterTests
     {
         Game.Start();
         Master.Username = "Ace";
-        Master.Username = "cyvavan fan";
+        // The reserved word is the publisher's name, as it stands in the bundle id.
+        Master.Username = Master.PRODUCT_BASE_STRING.Split('.')[1] + " fan";
         Assert.Equal("Ace", Master.Username);
         Master.Username = string.Empty;
         Assert.Equal("PILOT1", PlayerPrefs.GetString("PilotName"));

@@ -14,7 +14,7 @@ public class SettingsTests
         Assert.Equal(new[] { 1f, 1f, 0f, 0.8f }, new[] { settings.SldMaster.value, settings.SldRadio.value, settings.SldMusic.value, settings.SldSensitivity.value });
         Assert.Equal("Ace", settings.InpPilot.value);
         Assert.Equal("Details Low", settings.LblQuality.text);
-        Assert.Equal("EXTREME LANDINGS PRO " + DynamicBuildCode.VersionCode, settings.Title.text);
+        Assert.Equal(Master.ProductName + " " + DynamicBuildCode.VersionCode, settings.Title.text);
         string[] names = settings.LabelResultNames.text.Split('\n'), values = settings.LabelResult.text.Split('\n');
         Assert.Equal(names.Length, values.Length);
         Assert.Equal(new[] { "Missions won", "1/30" }, new[] { names[0], values[0] });
