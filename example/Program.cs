@@ -193,8 +193,9 @@ public static class Player
                 {
                     GameObject box = Child(scenario, m.ID);
                     box.AddComponent<UIButton>().isEnabled = false;
-                    box.AddComponent<MissionBox>().MissionID = m.ID;
-                    Wire(box.GetComponent<MissionBox>());
+                    var missionBox = box.AddComponent<MissionBox>();
+                    missionBox.MissionID = m.ID;
+                    Wire(missionBox);
                 }
                 Wire(scenario);
                 return scenario;
@@ -238,7 +239,7 @@ public static class Player
         foreach (Transform child in Enumerable.Range(0, t.childCount).Select(t.GetChild).Where(c => c.gameObject.activeSelf))
         {
             string p = path + child.name;
-            foreach (Component c in child.gameObject.GetComponentsInChildren<Component>().Where(x => x.gameObject == child.gameObject))
+            foreach (Component c in child.gameObject.GetComponents<Component>())
             {
                 if (c is UILabel) Console.WriteLine("{0}: {1}", p, ((UILabel)c).text.Replace("\n", " | "));
                 if (c is UISlider) Console.WriteLine("{0} = {1}", p, ((UISlider)c).value.ToString(CultureInfo.InvariantCulture));
