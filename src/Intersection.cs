@@ -53,7 +53,8 @@ public class Intersection {
         if (Mathf.Abs(planarFactor) < 0.00001f)
         {
             float s = Vector3.Dot(crossVec3and2, crossVec1and2) / crossVec1and2.sqrMagnitude;
-            if (s >= 0f && s <= 1f)
+            // parallel lines (s is not a number) don't cross
+            if (!float.IsNaN(s))
             {
                 intersection = linePoint1 + (lineVec1 * s);
                 return true;

@@ -625,8 +625,8 @@ public class Master
         string s= string.Format("{0}-{1}_{2}-{3}-{4}-{5}" ,DynamicBuildCode.VersionCode
                                                     ,DynamicBuildCode.BuildCode
                                                     ,Application.systemLanguage
-                                                    ,string.Format("{0:X}",Convert.ToInt32(_time))
-                                                    ,string.Format("{0:X}", Convert.ToInt32(Time.time * 1000*1000)) 
+                                                    ,string.Format("{0:X}",Convert.ToInt64(_time))
+                                                    ,string.Format("{0:X}", Convert.ToInt64(Time.time * 1000*1000)) 
                                                     ,string.Format("{0:X}",_rd.Next(1000000000)) );
         
         return s;

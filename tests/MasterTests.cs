@@ -55,8 +55,10 @@ public class MasterTests
         PlayerPrefs.SetString("Language", "german");
         string user = Master.userid;
         QualitySet.Init();
+        Time.time = 3600f;
 
         Master.ResetPrefs();
+        Time.time = 0f;
         Assert.False(PlayerPrefs.HasKey("time_M1"));
         Assert.False(ChallengerBase.getAllChallengers()[0].triedAlmostOne);
         Assert.Equal("german", PlayerPrefs.GetString("Language"));

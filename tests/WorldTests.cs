@@ -84,12 +84,14 @@ public class WorldTests
     }
 
     [Fact]
-    public void LinesMeetOnlyWithinTheFirstSegment()
+    public void CoplanarLinesMeetWhereverTheyCross()
     {
         Vector3 point;
         Assert.True(Intersection.LineLineIntersection(out point, new Vector3(0, 0, 0), new Vector3(4, 0, 0), new Vector3(1, -1, 0), new Vector3(0, 2, 0)));
         Assert.Equal(1f, point.x, 4);
-        Assert.False(Intersection.LineLineIntersection(out point, new Vector3(0, 0, 0), new Vector3(4, 0, 0), new Vector3(5, -1, 0), new Vector3(0, 2, 0)));
+        Assert.True(Intersection.LineLineIntersection(out point, new Vector3(0, 0, 0), new Vector3(4, 0, 0), new Vector3(5, -1, 0), new Vector3(0, 2, 0)));
+        Assert.Equal(5f, point.x, 4);
+        Assert.False(Intersection.LineLineIntersection(out point, new Vector3(0, 0, 0), new Vector3(4, 0, 0), new Vector3(0, 1, 0), new Vector3(2, 0, 0)));
         Assert.False(Intersection.LineLineIntersection(out point, new Vector3(0, 0, 0), new Vector3(4, 0, 0), new Vector3(1, -1, 1), new Vector3(0, 2, 0)));
     }
 }
