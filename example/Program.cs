@@ -62,16 +62,11 @@ public static class Player
             case "play": Play(arg, rest); break;
             case "map":
                 MapManager map = MapManager.ActiveMapManager;
-                map.Click(map.CalculateRelativePosition(Number(arg), Number(rest)));
+                map.Click(map.CalculateRelativePosition(GameData.Number(arg), GameData.Number(rest)));
                 break;
             default: Console.WriteLine("unknown command " + words[0]); return;
         }
         Frame(null);
-    }
-
-    static float Number(string text)
-    {
-        return float.Parse(text, CultureInfo.InvariantCulture);
     }
 
     /// <summary>A button bound to the active view's method is clicked; an airport popup's buttons pass its pin.</summary>
@@ -94,7 +89,7 @@ public static class Player
     static void Set(string field, string value)
     {
         object widget = View.GetType().GetField(field).GetValue(View);
-        if (widget is UISlider) ((UISlider)widget).value = Number(value);
+        if (widget is UISlider) ((UISlider)widget).value = GameData.Number(value);
         if (widget is UIInput) ((UIInput)widget).value = value.Replace("\\t", "\t").Replace("\\n", "\n");
         if (widget is UIPopupList) ((UIPopupList)widget).value = value;
     }
