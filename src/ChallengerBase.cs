@@ -51,13 +51,13 @@ public class ChallengerBase
 
     public static int getSumOfStarsOf(IEnumerable<ChallengerBase> list)
     {
-        return list.Sum(c => c.triedAlmostOne ? c.starsFor(c.targets.userRecord) : 0);
+        return list.Sum(c => c.triedAtLeastOnce ? c.starsFor(c.targets.userRecord) : 0);
     }
 
     /// <summary>The best record of all the challenges of a type, or "-" when none was tried.</summary>
     public static string getBestOf(ChallengerType type)
     {
-        var tried = getAllChallengers().Where(c => c.type == type && c.triedAlmostOne).ToList();
+        var tried = getAllChallengers().Where(c => c.type == type && c.triedAtLeastOnce).ToList();
         if (tried.Count == 0) return "-";
         float best = tried[0].targets.userRecord;
         foreach (ChallengerBase c in tried)
@@ -77,19 +77,19 @@ public class ChallengerBase
         }
     }
 
-    public bool triedAlmostOne
+    public bool triedAtLeastOnce
     {
         get { return PlayerPrefs.HasKey("record_" + ID); }
     }
 
-    public int startsAcquiredForLastPlay
+    public int starsAcquiredForLastPlay
     {
-        get { return triedAlmostOne ? starsFor(targets.lastPlay) : 0; }
+        get { return triedAtLeastOnce ? starsFor(targets.lastPlay) : 0; }
     }
 
-    public bool hasGold() { return triedAlmostOne && hasGold(targets.userRecord); }
-    public bool hasSilver() { return triedAlmostOne && hasSilver(targets.userRecord); }
-    public bool hasBronze() { return triedAlmostOne && hasBronze(targets.userRecord); }
+    public bool hasGold() { return triedAtLeastOnce && hasGold(targets.userRecord); }
+    public bool hasSilver() { return triedAtLeastOnce && hasSilver(targets.userRecord); }
+    public bool hasBronze() { return triedAtLeastOnce && hasBronze(targets.userRecord); }
     public bool hasGold(float value) { return compareValue(value, targets.gold) >= 0; }
     public bool hasSilver(float value) { return compareValue(value, targets.silver) >= 0; }
     public bool hasBronze(float value) { return compareValue(value, targets.bronze) >= 0; }

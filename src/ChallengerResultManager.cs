@@ -8,6 +8,6 @@ public class ChallengerResultManager : MonoBehaviour
     public void initFromChallenger(ChallengerBase challenger, bool animated)
     {
         LblTargets.text = string.Format("Bronze {0}\nSilver {1}\nGold {2}\nStars {3}/3", challenger.formatValue(challenger.targets.bronze),
-            challenger.formatValue(challenger.targets.silver), challenger.formatValue(challenger.targets.gold), challenger.startsAcquiredForLastPlay);
+            challenger.formatValue(challenger.targets.silver), challenger.formatValue(challenger.targets.gold), challenger.starsAcquiredForLastPlay);
     }
 }

@@ -8,7 +8,7 @@ public class UserStat
 {
     public int scenariosCompleted;
     public int starsAcquired;
-    public int aircraftAquired;
+    public int starsSum;
     public string title;
 }
 

@@ -329,8 +329,8 @@ public class Master
         int i, n = ProductScenarioInformations.getCampaignInformations().Length;
         for (i = 0; i < n; i++)
         {
-            int missionsOfScenario4Stars = MissionSummary.getMissions(i).Where(a => a.success).Count();
-            if (missionsOfScenario4Stars == 6) scenariosCompleted++;
+            int successfulMissions = MissionSummary.getMissions(i).Where(a => a.success).Count();
+            if (successfulMissions == 6) scenariosCompleted++;
         }
         if (scenariosCompleted > 4) scenariosCompleted = 4;
         int starsSum = ChallengerBase.getSumOfStarsOf(ChallengerBase.getAllChallengers());
@@ -340,7 +340,7 @@ public class Master
         UserStat u = new UserStat();
         u.scenariosCompleted = scenariosCompleted;
         u.starsAcquired = stars;
-        u.aircraftAquired = starsSum;
+        u.starsSum = starsSum;
         u.title = Localization.Get("pilot_title_" + UnityEngine.Mathf.Clamp(scenariosCompleted, 0, 4).ToString());
         if (stars > 0)
         {
@@ -361,10 +361,10 @@ public class Master
                 Social.ReportProgress("grp.extremelandings.rank2", (stat.scenariosCompleted > 1 ? 100 : 0), null);
                 Social.ReportProgress("grp.extremelandings.rank3", (stat.scenariosCompleted > 2 ? 100 : 0), null);
                 Social.ReportProgress("grp.extremelandings.rank4", (stat.scenariosCompleted > 3 ? 100 : 0), null);
-                Social.ReportProgress("grp.extremelandings.star1", (int)Mathf.Clamp(stat.aircraftAquired / (float)90 * 100, 0, 100), null);
-                Social.ReportProgress("grp.extremelandings.star2", (int)Mathf.Clamp(stat.aircraftAquired / (float)180 * 100, 0, 100), null);
-                Social.ReportProgress("grp.extremelandings.star3", (int)Mathf.Clamp(stat.aircraftAquired / (float)270 * 100, 0, 100), null);
-                Social.ReportProgress("grp.extremelandings.star4", (int)Mathf.Clamp(stat.aircraftAquired / (float)360 * 100, 0, 100), null);
+                Social.ReportProgress("grp.extremelandings.star1", (int)Mathf.Clamp(stat.starsSum / (float)90 * 100, 0, 100), null);
+                Social.ReportProgress("grp.extremelandings.star2", (int)Mathf.Clamp(stat.starsSum / (float)180 * 100, 0, 100), null);
+                Social.ReportProgress("grp.extremelandings.star3", (int)Mathf.Clamp(stat.starsSum / (float)270 * 100, 0, 100), null);
+                Social.ReportProgress("grp.extremelandings.star4", (int)Mathf.Clamp(stat.starsSum / (float)360 * 100, 0, 100), null);
             }
         }
         else if (Market == eMarket.GOOGLE)
@@ -373,10 +373,10 @@ public class Master
             Social.ReportProgress("GOOGLE_ACHIEVEMENT_ID_RANK2", (stat.scenariosCompleted > 1 ? 100 : 0), null);
             Social.ReportProgress("GOOGLE_ACHIEVEMENT_ID_RANK3", (stat.scenariosCompleted > 2 ? 100 : 0), null);
             Social.ReportProgress("GOOGLE_ACHIEVEMENT_ID_RANK4", (stat.scenariosCompleted > 3 ? 100 : 0), null);
-            Social.ReportProgress("GOOGLE_ACHIEVEMENT_ID_STAR1", (int)Mathf.Clamp(stat.aircraftAquired / (float)90 * 100, 0, 100), null);
-            Social.ReportProgress("GOOGLE_ACHIEVEMENT_ID_STAR2", (int)Mathf.Clamp(stat.aircraftAquired / (float)180 * 100, 0, 100), null);
-            Social.ReportProgress("GOOGLE_ACHIEVEMENT_ID_STAR3", (int)Mathf.Clamp(stat.aircraftAquired / (float)270 * 100, 0, 100), null);
-            Social.ReportProgress("GOOGLE_ACHIEVEMENT_ID_STAR4", (int)Mathf.Clamp(stat.aircraftAquired / (float)360 * 100, 0, 100), null);
+            Social.ReportProgress("GOOGLE_ACHIEVEMENT_ID_STAR1", (int)Mathf.Clamp(stat.starsSum / (float)90 * 100, 0, 100), null);
+            Social.ReportProgress("GOOGLE_ACHIEVEMENT_ID_STAR2", (int)Mathf.Clamp(stat.starsSum / (float)180 * 100, 0, 100), null);
+            Social.ReportProgress("GOOGLE_ACHIEVEMENT_ID_STAR3", (int)Mathf.Clamp(stat.starsSum / (float)270 * 100, 0, 100), null);
+            Social.ReportProgress("GOOGLE_ACHIEVEMENT_ID_STAR4", (int)Mathf.Clamp(stat.starsSum / (float)360 * 100, 0, 100), null);
         }
         if (!stat.title.Equals(LastUserStat.title)) return stat;
         return null;

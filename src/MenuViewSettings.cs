@@ -68,10 +68,10 @@ public class MenuViewSettings : MenuView
         {
             // The current language is highlighted green and the others white; the match ignores
             // case.
-            bool reqCurrentLanguage = Master.CurrentLanguage.Equals(lang.LanguageTarget, StringComparison.OrdinalIgnoreCase);
+            bool isCurrentLanguage = Master.CurrentLanguage.Equals(lang.LanguageTarget, StringComparison.OrdinalIgnoreCase);
             UIButton button = lang.GetComponent<UIButton>();
 
-            Color newColor = reqCurrentLanguage ? Color.green : Color.white;
+            Color newColor = isCurrentLanguage ? Color.green : Color.white;
             lang.GetComponent<UISprite>().color = newColor;
             button.defaultColor = newColor;
         }
@@ -157,7 +157,7 @@ public class MenuViewSettings : MenuView
 		var allChallengers = ChallengerBase.getAllChallengers();
 		int allChallengerFullCount = allChallengers.Count();
 
-		var allChallengerTries =  ChallengerBase.getAllChallengers().Where(a => a.triedAlmostOne);
+		var allChallengerTries =  ChallengerBase.getAllChallengers().Where(a => a.triedAtLeastOnce);
 		int allChallengerTriesCount = allChallengerTries.Count();
 
 		var goldenChallenger =  ChallengerBase.getAllChallengers().Where(a => a.hasGold());

@@ -91,7 +91,7 @@ public class MenuViewWin : MenuView
                 Answers.LogLevelEnd("CAREER");
 
                 RAnalytics.DesignEvents("CAREER", "Results", "TotalResults");
-                RAnalytics.DesignEvents("CAREER", "Results", "MissionWin", Master.currentPlayBox.PlayID + "_Win", Master.currentPlayBox.challenge.startsAcquiredForLastPlay +  "_Win");
+                RAnalytics.DesignEvents("CAREER", "Results", "MissionWin", Master.currentPlayBox.PlayID + "_Win", Master.currentPlayBox.challenge.starsAcquiredForLastPlay +  "_Win");
             }
             else if (Master.currentPlayBox.isFlightSimulator)
             {
@@ -268,7 +268,7 @@ public class MenuViewWin : MenuView
         }
         else if( Master.currentPlayBox.isChallenge )
         {
-            RAnalytics.DesignEvents("CAREER", "Results", "MissionRetry", Master.currentPlayBox.PlayID + "_Retry", Master.currentPlayBox.challenge.startsAcquiredForLastPlay + "_Retry");
+            RAnalytics.DesignEvents("CAREER", "Results", "MissionRetry", Master.currentPlayBox.PlayID + "_Retry", Master.currentPlayBox.challenge.starsAcquiredForLastPlay + "_Retry");
         }
         else if (Master.currentPlayBox.isFlightSimulator)
         {

@@ -60,7 +60,7 @@ public class MasterTests
         Master.ResetPrefs();
         Time.time = 0f;
         Assert.False(PlayerPrefs.HasKey("time_M1"));
-        Assert.False(ChallengerBase.getAllChallengers()[0].triedAlmostOne);
+        Assert.False(ChallengerBase.getAllChallengers()[0].triedAtLeastOnce);
         Assert.Equal("german", PlayerPrefs.GetString("Language"));
         Assert.Equal(user, PlayerPrefs.GetString("USERID"));
         Assert.Equal(1, PlayerPrefs.GetInt("AIRCRAFT_IS_USED_R47"));

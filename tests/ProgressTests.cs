@@ -41,8 +41,8 @@ public class ProgressTests
         Assert.True(softLand.compareValue(500, 600) > 0);
         Assert.True(highPoint.hasSilver() && !highPoint.hasGold());
         Assert.True(softLand.hasSilver() && !softLand.hasGold());
-        Assert.Equal(0, softLand.startsAcquiredForLastPlay);
-        Assert.Equal(2, highPoint.startsAcquiredForLastPlay);
+        Assert.Equal(0, softLand.starsAcquiredForLastPlay);
+        Assert.Equal(2, highPoint.starsAcquiredForLastPlay);
         Assert.True(softLand.compareValue(softLand.targets.lastRecord, softLand.targets.userRecord) < 0);
         Assert.Equal(-1, highPoint.targets.lastRecord);
         Assert.Equal(2 + 2 + 3, ChallengerBase.getSumOfStarsOf(all));
@@ -50,7 +50,7 @@ public class ProgressTests
         Assert.Equal("950 m", ChallengerBase.getBestOf(ChallengerBase.ChallengerType.HighPoint));
         Assert.Equal("-", ChallengerBase.getBestOf(ChallengerBase.ChallengerType.Slalom));
         Assert.Equal("420 pts", FastLand.getFormattedBestPoint());
-        Assert.False(all[1].triedAlmostOne);
+        Assert.False(all[1].triedAtLeastOnce);
 
         ChallengerBase.ResetAll();
         MissionSummary.ResetAll();
