@@ -361,10 +361,10 @@ public class Master
                 Social.ReportProgress("grp.extremelandings.rank2", (stat.scenariosCompleted > 1 ? 100 : 0), null);
                 Social.ReportProgress("grp.extremelandings.rank3", (stat.scenariosCompleted > 2 ? 100 : 0), null);
                 Social.ReportProgress("grp.extremelandings.rank4", (stat.scenariosCompleted > 3 ? 100 : 0), null);
-                Social.ReportProgress("grp.extremelandings.star1", (int)Mathf.Clamp(stat.starsSum / (float)90 * 100, 0, 100), null);
-                Social.ReportProgress("grp.extremelandings.star2", (int)Mathf.Clamp(stat.starsSum / (float)180 * 100, 0, 100), null);
-                Social.ReportProgress("grp.extremelandings.star3", (int)Mathf.Clamp(stat.starsSum / (float)270 * 100, 0, 100), null);
-                Social.ReportProgress("grp.extremelandings.star4", (int)Mathf.Clamp(stat.starsSum / (float)360 * 100, 0, 100), null);
+                Social.ReportProgress("grp.extremelandings.star1", (int)Mathf.Clamp(stat.starsSum / 90f * 100, 0, 100), null);
+                Social.ReportProgress("grp.extremelandings.star2", (int)Mathf.Clamp(stat.starsSum / 180f * 100, 0, 100), null);
+                Social.ReportProgress("grp.extremelandings.star3", (int)Mathf.Clamp(stat.starsSum / 270f * 100, 0, 100), null);
+                Social.ReportProgress("grp.extremelandings.star4", (int)Mathf.Clamp(stat.starsSum / 360f * 100, 0, 100), null);
             }
         }
         else if (Market == eMarket.GOOGLE)
@@ -373,10 +373,10 @@ public class Master
             Social.ReportProgress("GOOGLE_ACHIEVEMENT_ID_RANK2", (stat.scenariosCompleted > 1 ? 100 : 0), null);
             Social.ReportProgress("GOOGLE_ACHIEVEMENT_ID_RANK3", (stat.scenariosCompleted > 2 ? 100 : 0), null);
             Social.ReportProgress("GOOGLE_ACHIEVEMENT_ID_RANK4", (stat.scenariosCompleted > 3 ? 100 : 0), null);
-            Social.ReportProgress("GOOGLE_ACHIEVEMENT_ID_STAR1", (int)Mathf.Clamp(stat.starsSum / (float)90 * 100, 0, 100), null);
-            Social.ReportProgress("GOOGLE_ACHIEVEMENT_ID_STAR2", (int)Mathf.Clamp(stat.starsSum / (float)180 * 100, 0, 100), null);
-            Social.ReportProgress("GOOGLE_ACHIEVEMENT_ID_STAR3", (int)Mathf.Clamp(stat.starsSum / (float)270 * 100, 0, 100), null);
-            Social.ReportProgress("GOOGLE_ACHIEVEMENT_ID_STAR4", (int)Mathf.Clamp(stat.starsSum / (float)360 * 100, 0, 100), null);
+            Social.ReportProgress("GOOGLE_ACHIEVEMENT_ID_STAR1", (int)Mathf.Clamp(stat.starsSum / 90f * 100, 0, 100), null);
+            Social.ReportProgress("GOOGLE_ACHIEVEMENT_ID_STAR2", (int)Mathf.Clamp(stat.starsSum / 180f * 100, 0, 100), null);
+            Social.ReportProgress("GOOGLE_ACHIEVEMENT_ID_STAR3", (int)Mathf.Clamp(stat.starsSum / 270f * 100, 0, 100), null);
+            Social.ReportProgress("GOOGLE_ACHIEVEMENT_ID_STAR4", (int)Mathf.Clamp(stat.starsSum / 360f * 100, 0, 100), null);
         }
         if (!stat.title.Equals(LastUserStat.title)) return stat;
         return null;
@@ -386,7 +386,7 @@ public class Master
 	public static bool IsTablet = false;
 	
 	static bool calculateTablet(){
-		int aspectRatio = (int)((float)Screen.width / (float)Screen.height * 100);
+		int aspectRatio = (int)((float)Screen.width / Screen.height * 100);
 		Debug.Log(string.Format("ISTABLET:width:{0} dpi:{1} aspectRatio:{2}", Screen.width, Screen.dpi, aspectRatio));
 		if (aspectRatio < 177)
             return true;

@@ -116,9 +116,9 @@ public class MenuViewSettings : MenuView
         controlsButton.SetActive(false);
 
 		if (PlayerPrefs.GetString("ImmersiveMode","0").Equals("1")) {
-			SldImmersiveMode.value = (int)1;
+			SldImmersiveMode.value = 1;
 		} else {
-			SldImmersiveMode.value = (int)0;
+			SldImmersiveMode.value = 0;
 		}
 		InpPilot.value = Master.Username;
 		
@@ -453,7 +453,6 @@ public class MenuViewSettings : MenuView
 	
 	public void Facebook	(){
 		RAnalytics.DesignEvents("SETTINGS","Info","Fb");
-		float useless = Time.timeSinceLevelLoad;
 		Application.OpenURL ("http://www.facebook.com/GameStudio");
 	}
 
